@@ -1,3 +1,5 @@
+using System.Net;
+using System.Net.Sockets;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -6,12 +8,25 @@ using Xunit;
 
 public class JobTests
 {
+    static readonly FormServer forms;
+
+    static JobTests()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        Environment.SetEnvironmentVariable("FORMS_ORIGIN", "http://127.0.0.1:" + port);
+        forms = new FormServer(port);
+    }
+
     public JobTests() => PlayerPrefs.DeleteAll();
 
-    static Game Launch()
+    static Game Launch(params string[] commands)
     {
         var game = new Game();
         game.Changes();
+        foreach (string command in commands) game.Run(command);
         return game;
     }
 
@@ -56,28 +71,30 @@ public class JobTests
     }
 
     [Fact]
-    public void HumanPlayerCountersGoUpAndDownInTheirDisplays()
+    public void HumanPlayerEntryCountsAndIsSent()
     {
-        var game = Launch();
-        game.Run("HumanPlayer.scoredPlus");
-        game.Run("HumanPlayer.scoredPlus");
-        game.Run("HumanPlayer.scoredMinus");
-        game.Run("HumanPlayer.missedMinus");
-        Assert.Equal("1", ((TextMeshProUGUI)game.Objects["HumanPlayer.scoredDisplay"]).text);
-        Assert.Equal("-1", ((TextMeshProUGUI)game.Objects["HumanPlayer.missedDisplay"]).text);
+        var game = Launch("HumanPlayer.blue", "HumanPlayer.readTeamNumber 254", "HumanPlayer.scoredPlus", "HumanPlayer.scoredPlus",
+            "HumanPlayer.scoredPlus", "HumanPlayer.scoredMinus", "HumanPlayer.missedPlus", "HumanPlayer.missedMinus", "HumanPlayer.missedPlus");
+        Assert.Equal("2", ((TextMeshProUGUI)game.Objects["HumanPlayer.scoredDisplay"]).text);
+        Assert.Equal("1", ((TextMeshProUGUI)game.Objects["HumanPlayer.missedDisplay"]).text);
+        game.Run("HumanPlayer.sendButtonHP");
+        Assert.EndsWith("/YOUR_HUMAN_PLAYER_FORM_ID/formResponse entry.171853171=Blue entry.452678950=254 entry.105766033=2 entry.507019364=1", forms.Posts.Last());
+        Assert.True(Shown(game, "HumanPlayer.startCanvas"));
     }
 
     [Fact]
-    public void SignUpOpensItsPanelAndRefusesNextWhileAFieldIsEmpty()
+    public void SignUpRefusesNextWhileAFieldIsEmptyThenPostsTheFields()
     {
-        var game = Launch();
-        game.Run("SignUpScript.signUpButton");
+        var game = Launch("SignUpScript.signUpButton");
         Assert.True(Shown(game, "SignUpScript.openDesired"));
         Assert.False(Shown(game, "SignUpScript.openCurrent"));
-        game.Run("SignUpScript.getUsersName Ann");
+        game.Run("SignUpScript.getUsersName Ann Lee");
         game.Run("SignUpScript.getUsersEmail ann@example.com");
         game.Run("SignUpScript.getUsersTeamNumber 254");
         Assert.Equal("", game.Run("SignUpScript.next"));
-        Assert.True(Shown(game, "SignUpScript.current"));
+        game.Run("SignUpScript.getUsersTeamName Cheesy Poofs");
+        game.Run("SignUpScript.next");
+        Assert.EndsWith("/YOUR_SIGN_UP_FORM_ID/formResponse entry.94499822=Ann Lee entry.1033857107=ann@example.com entry.1126099846=254 entry.826237377=Cheesy Poofs", forms.Posts.Last());
+        Assert.True(Shown(game, "SignUpScript.desired"));
     }
 }
