@@ -23,6 +23,7 @@ public class Settings : MonoBehaviour
         // active, so both keep their scene state.
         if (PlayerPrefs.GetString("CompCountry") != "") 
         {
+            countrySelected = PlayerPrefs.GetString("CompCountry");
             setupCanvas.SetActive(false);
             signupCanvas.SetActive(true);
         }

@@ -35,7 +35,7 @@ public class SignUpScript : MonoBehaviour
     {
         string tempUsersName = PlayerPrefs.GetString("UsersName");
         string tempUsersEmail = PlayerPrefs.GetString("UsersEmail");
-        string tempUsersTeam = PlayerPrefs.GetString("UsersTeam");
+        string tempUsersTeam = PlayerPrefs.GetString("UsersTeamName");
         string tempUsersTeamNumber = PlayerPrefs.GetString("UsersTeamNumber");
 
         // Any single stored field counts as signed up here, though this only logs.
@@ -49,8 +49,7 @@ public class SignUpScript : MonoBehaviour
         next.onClick.AddListener(() =>
         {
             // Each field must be stored and non-empty before moving on. Values set in an earlier
-            // session count too, even though the posted fields below come from this session only
-            // and may be empty.
+            // session count too, and the stored values are the ones posted.
             if (PlayerPrefs.GetString("UsersName") == "" || PlayerPrefs.GetString("UsersEmail") == "" || PlayerPrefs.GetString("UsersTeamName") == "" || PlayerPrefs.GetString("UsersTeamNumber") == "")
             {
                 Debug.Log("Error : A text box does not have a value");
@@ -61,7 +60,7 @@ public class SignUpScript : MonoBehaviour
                 current.SetActive(false);
                 desired.SetActive(true);
                 // The screen switches before the post finishes, and its result is not checked.
-                StartCoroutine(PostUsersInfo(usersName, usersEmail, usersTeamNumber, usersTeamName));
+                StartCoroutine(PostUsersInfo(PlayerPrefs.GetString("UsersName"), PlayerPrefs.GetString("UsersEmail"), PlayerPrefs.GetString("UsersTeamNumber"), PlayerPrefs.GetString("UsersTeamName")));
             }
         });
 
@@ -80,8 +79,7 @@ public class SignUpScript : MonoBehaviour
         teamNumber = PlayerPrefs.GetString("UsersTeamNumber");
 
         string tempUsersName = PlayerPrefs.GetString("UsersName");
-        // "UsersTeam" is a different key from the "UsersTeamName" that the setters write.
-        string tempUsersTeam = PlayerPrefs.GetString("UsersTeam");
+        string tempUsersTeam = PlayerPrefs.GetString("UsersTeamName");
         string tempUsersTeamNumber = PlayerPrefs.GetString("UsersTeamNumber");
         string tempUsersTeamNumber1 = PlayerPrefs.GetString("UsersTeamNumber");
 

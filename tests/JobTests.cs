@@ -47,6 +47,16 @@ public class JobTests
     }
 
     [Fact]
+    public void StoredRegionSkipsSetupAtEveryLaterLaunch()
+    {
+        Launch("Settings.countryNo", "Settings.next");
+        Launch();
+        var third = Launch();
+        Assert.False(Shown(third, "Settings.setupCanvas"));
+        Assert.Equal("WRD", PlayerPrefs.GetString("CompCountry"));
+    }
+
+    [Fact]
     public void OpenUrlHandsTheLinkToThePlatform()
     {
         var output = new StringWriter();
@@ -96,5 +106,21 @@ public class JobTests
         game.Run("SignUpScript.next");
         Assert.EndsWith("/YOUR_SIGN_UP_FORM_ID/formResponse entry.94499822=Ann Lee entry.1033857107=ann@example.com entry.1126099846=254 entry.826237377=Cheesy Poofs", forms.Posts.Last());
         Assert.True(Shown(game, "SignUpScript.desired"));
+    }
+
+    [Fact]
+    public void TeamNameStoredAloneEnablesViewData()
+    {
+        var game = Launch("SignUpScript.getUsersTeamName Poofs");
+        Assert.True(game.Script<SignUpScript>().viewData.interactable);
+    }
+
+    [Fact]
+    public void SignUpAfterARestartPostsTheStoredFields()
+    {
+        Launch("SignUpScript.getUsersName Ann", "SignUpScript.getUsersEmail ann@example.com",
+            "SignUpScript.getUsersTeamNumber 254", "SignUpScript.getUsersTeamName Poofs");
+        Launch("SignUpScript.getUsersName Bea", "SignUpScript.next");
+        Assert.EndsWith("entry.94499822=Bea entry.1033857107=ann@example.com entry.1126099846=254 entry.826237377=Poofs", forms.Posts.Last());
     }
 }
