@@ -81,12 +81,13 @@ public class Game
     /// <summary>What changed since the last call: all of it at the first.</summary>
     public string Changes()
     {
+        string flag = Script<ToggleSetAnimatorBoolean>().booleanName;
         var now = Objects.ToDictionary(pair => pair.Key, pair => pair.Value switch
         {
             GameObject gameObject => gameObject.activeSelf ? "shown" : "hidden",
             Button button => button.interactable ? "interactable" : "not interactable",
             TextMeshProUGUI text => "\"" + text.text + "\"",
-            Animator animator => Script<ToggleSetAnimatorBoolean>().booleanName + " " + animator.GetBool(Script<ToggleSetAnimatorBoolean>().booleanName),
+            Animator animator => flag + " " + animator.GetBool(flag),
             _ => "",
         });
         now["scene"] = "build index " + SceneManager.GetActiveScene().buildIndex;
