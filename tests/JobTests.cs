@@ -94,12 +94,10 @@ public class JobTests
     [Fact]
     public void SignUpRefusesNextWhileAFieldIsEmptyThenPostsTheFields()
     {
-        var game = Launch("SignUpScript.signUpButton");
+        var game = Launch("SignUpScript.signUpButton", "SignUpScript.getUsersName Ann Lee",
+            "SignUpScript.getUsersEmail ann@example.com", "SignUpScript.getUsersTeamNumber 254");
         Assert.True(Shown(game, "SignUpScript.openDesired"));
         Assert.False(Shown(game, "SignUpScript.openCurrent"));
-        game.Run("SignUpScript.getUsersName Ann Lee");
-        game.Run("SignUpScript.getUsersEmail ann@example.com");
-        game.Run("SignUpScript.getUsersTeamNumber 254");
         Assert.Equal("", game.Run("SignUpScript.next"));
         game.Run("SignUpScript.getUsersTeamName Cheesy Poofs");
         game.Run("SignUpScript.next");
