@@ -104,7 +104,7 @@ public class HumanPlayer : MonoBehaviour
         form.AddField("entry.105766033", Scored);
         form.AddField("entry.507019364", Missed);
 
-        UnityWebRequest www = UnityWebRequest.Post(URL, form);
+        using UnityWebRequest www = UnityWebRequest.Post(URL, form);
         // The response is never checked, so a failed send leaves no trace and the screen has
         // already changed.
         yield return www.SendWebRequest();

@@ -102,7 +102,7 @@ public class SignUpScript : MonoBehaviour
         form.AddField("entry.1126099846", UsersTeamNumber);
         form.AddField("entry.826237377", UsersTeamName);
 
-        UnityWebRequest www = UnityWebRequest.Post(URL, form);
+        using UnityWebRequest www = UnityWebRequest.Post(URL, form);
         yield return www.SendWebRequest();
     }
     /// <summary>

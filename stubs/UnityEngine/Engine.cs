@@ -108,13 +108,15 @@ namespace UnityEngine.SceneManagement
 namespace UnityEngine.Networking
 {
     /// <summary>Sends a real form-urlencoded POST; a failed send throws nothing.</summary>
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient client = new();
         string url;
         WWWForm form;
 
         public static UnityWebRequest Post(string uri, WWWForm form) => new() { url = uri, form = form };
+
+        public void Dispose() { }
 
         public UnityWebRequest SendWebRequest()
         {
