@@ -39,14 +39,14 @@ public class Settings : MonoBehaviour
         {
             countryYes.interactable = false;
             countryNo.interactable = true;
-            countrySelected = ("AUS");
+            countrySelected = "AUS";
         });
 
         countryNo.onClick.AddListener(() =>
         {
             countryYes.interactable = true;
             countryNo.interactable = false;
-            countrySelected = ("WRD");
+            countrySelected = "WRD";
         });
 
         next.onClick.AddListener(() =>
