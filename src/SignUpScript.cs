@@ -81,10 +81,9 @@ public class SignUpScript : MonoBehaviour
         string tempUsersName = PlayerPrefs.GetString("UsersName");
         string tempUsersTeam = PlayerPrefs.GetString("UsersTeamName");
         string tempUsersTeamNumber = PlayerPrefs.GetString("UsersTeamNumber");
-        string tempUsersTeamNumber1 = PlayerPrefs.GetString("UsersTeamNumber");
 
         // One non-empty field is enough to enable viewData.
-        if (tempUsersName != "" || tempUsersTeam != "" || tempUsersTeamNumber != "" || tempUsersTeamNumber1 != "")
+        if (tempUsersName != "" || tempUsersTeam != "" || tempUsersTeamNumber != "")
         {
             viewData.interactable = true;
         }
